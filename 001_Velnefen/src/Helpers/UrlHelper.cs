@@ -1,0 +1,10 @@
+namespace Velnefen.Helpers
+{
+    public static class UrlHelper
+    {
+        public static string BuildUploadFilePath(string fileName)
+        {
+            return string.Format("{0}/uploads/{1}", "http://203.0.113.10:9600", fileName);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Velnefen.Models;
+using Xamarin.Forms;
+
+namespace Velnefen.Views
+{
+    public partial class GalleryImageDetailsView : ContentPage
+    {
+        public GalleryImageDetailsView(GalleryImageModel model)
+        {
+            InitializeComponent();
+            BindingContext = model;
+        }
+
+        public GalleryImageModel Mode => BindingContext as GalleryImageModel;
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+using Xamarin.Forms;
+
+namespace Velnefen.Views
+{
+    public partial class NotAuthenticatedView
+        : Grid
+    {
+        public NotAuthenticatedView()
+        {
+            InitializeComponent();
+        }
+
+        async void LoginOnClicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new LoginView());
+        }
+
+        async void SignupOnClicked(object sender, EventArgs e)
+        {
+            // Sign-up opens the same login page as the login button.
+            await Navigation.PushAsync(new LoginView());
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Velnefen.Framework;
+using Velnefen.ViewModels;
+using Xamarin.Forms;
+
+namespace Velnefen.Views
+{
+    public class PollViewXaml : ContentPageBase<PollsViewModel>
+    {
+        public PollViewXaml()
+        {
+        }
+    }
+}

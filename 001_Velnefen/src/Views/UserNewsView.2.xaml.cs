@@ -1,0 +1,6 @@
+namespace Velnefen.Views
+{
+	public partial class UserNewsView
+    {
+    }
+}
