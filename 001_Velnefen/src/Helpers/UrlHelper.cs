@@ -4,7 +4,7 @@ namespace Velnefen.Helpers
     {
         public static string BuildUploadFilePath(string fileName)
         {
-            return string.Format("{0}/uploads/{1}", "http://203.0.113.10:9600", fileName);
+            return string.Format("{0}/uploads/{1}", Framework.DataManager.ApiEndpoint, fileName);
         }
     }
 }

@@ -55,14 +55,13 @@ namespace Velnefen.Views
                 case "AboutOrganization":
                     page = new AboutOrganizationView();
                     break;
-                // About is pushed without the GoHome call that other sections get first.
                 case "About":
-                    await RootView.Instance.Navigate(new AboutView());
+                    page = new AboutView();
                     break;
 
             }
 
-            // Home, About and unknown names leave page null, so nothing more happens for them.
+            // Home and unknown names leave page null, so nothing more happens for them.
             if (page != null)
             {
                 await RootView.Instance.GoHome();

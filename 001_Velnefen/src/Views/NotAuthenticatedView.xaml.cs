@@ -19,8 +19,7 @@ namespace Velnefen.Views
 
         async void SignupOnClicked(object sender, EventArgs e)
         {
-            // Sign-up opens the same login page as the login button.
-            await Navigation.PushAsync(new LoginView());
+            await Navigation.PushAsync(new SignupView());
         }
     }
 }

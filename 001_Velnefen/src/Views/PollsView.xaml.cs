@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Velnefen.Framework;
 using Velnefen.Models;
 using Velnefen.Shared;
@@ -26,15 +27,13 @@ namespace Velnefen.Views
                 {
                     if (await DataManager.Current.IsUserVoted(poll.Id))
                     {
-                        ShowDetails(poll);
+                        await ShowDetails(poll);
                     }
                     else
                     {
-                        Vote(poll);
+                        await Vote(poll);
                     }
 
-                    // Vote and ShowDetails are not awaited, so this runs while the action sheet is
-                    // open, and their exceptions escape this catch.
                     await DataManager.Current.OnReadPoll(poll);
                 }
                 catch (Exception)
@@ -43,7 +42,7 @@ namespace Velnefen.Views
             }
         }
 
-        private async void Vote(PollModel poll)
+        private async Task Vote(PollModel poll)
         {
             PollDetailsDto details = await DataManager.Current.GetPollDetails(poll.Id);
             string result = await DisplayActionSheet(poll.Title, "انصراف", null,
@@ -55,12 +54,12 @@ namespace Velnefen.Views
             {
                 if (await DataManager.Current.VoteToPoll(poll.Id, answer.Id))
                 {
-                    ShowDetails(poll);
+                    await ShowDetails(poll);
                 }
             }
         }
 
-        private async void ShowDetails(PollModel poll)
+        private async Task ShowDetails(PollModel poll)
         {
             await RootView.Instance.Navigate(new PollDetailsView(poll.Id));
         }

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Velnefen.Controls
+{
+    public class ButtonEx : Button
+    {
+    }
+}

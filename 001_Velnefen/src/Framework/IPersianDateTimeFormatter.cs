@@ -1,0 +1,9 @@
+using System;
+
+namespace Velnefen.Framework
+{
+    public interface IPersianDateTimeFormatter
+    {
+        string ToPersianDateTimeString(DateTime dt, bool @long);
+    }
+}

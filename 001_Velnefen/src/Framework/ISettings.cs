@@ -1,0 +1,7 @@
+namespace Velnefen.Framework
+{
+    public interface ISettings
+    {
+        bool ShowNotifications { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Velnefen.Models
+{
+    public class NotAuthenticatedUser : UserModel
+    {
+        public NotAuthenticatedUser()
+        {
+            Update();
+        }
+    }
+}

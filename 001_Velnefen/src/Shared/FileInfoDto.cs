@@ -1,0 +1,7 @@
+namespace Velnefen.Shared
+{
+    public class FileInfoDto
+    {
+        public string FileName { get; set; }
+    }
+}

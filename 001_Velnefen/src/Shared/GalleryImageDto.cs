@@ -1,0 +1,14 @@
+using System;
+
+namespace Velnefen.Shared
+{
+    public class GalleryImageDto
+    {
+        public int Id { get; set; }
+        public string Title { get; set; }
+        public string ImageFile { get; set; }
+        public DateTime CreatedOn { get; set; }
+        public DateTime ModifiedOn { get; set; }
+        public bool IsDeleted { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Velnefen.Shared
+{
+    public enum Gender
+    {
+        Male,
+        Female
+    }
+}

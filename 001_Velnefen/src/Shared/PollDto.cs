@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace Velnefen.Shared
+{
+    public class PollDto
+    {
+        public int Id { get; set; }
+        public int? GroupId { get; set; }
+        public string Title { get; set; }
+        public string ImageFile { get; set; }
+        public DateTime CreatedOn { get; set; }
+        public DateTime ModifiedOn { get; set; }
+        public bool IsDeleted { get; set; }
+        public List<PollOptionDto> Options { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Velnefen.Shared
+{
+    public class PollOptionDto
+    {
+        public int Id { get; set; }
+        public string Option { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using Velnefen.Framework;
+
+namespace Velnefen.ViewModels
+{
+    public class MainViewModel : ViewModelBase
+    {
+        public string Title => "صفحه اصلی";
+    }
+}

@@ -1,0 +1,8 @@
+using Velnefen.Framework;
+
+namespace Velnefen.ViewModels
+{
+    public class SettingsViewModel : ViewModelBase
+    {
+    }
+}

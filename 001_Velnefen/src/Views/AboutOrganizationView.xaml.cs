@@ -1,0 +1,10 @@
+namespace Velnefen.Views
+{
+    public partial class AboutOrganizationView
+    {
+        public AboutOrganizationView()
+        {
+            InitializeComponent();
+        }
+    }
+}
