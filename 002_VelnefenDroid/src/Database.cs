@@ -4,6 +4,8 @@ using Velnefen.Framework;
 using Velnefen.Models;
 using SQLite;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Velnefen.Droid.Database))]
+
 namespace Velnefen.Droid
 {
     public class Database:IDatabase

@@ -9,6 +9,8 @@ using System.Linq;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Velnefen.Droid.FileUploader))]
+
 namespace Velnefen.Droid
 {
     public class FileUploader:IFileUploader
@@ -16,7 +18,7 @@ namespace Velnefen.Droid
         private readonly HttpClient _httpClient=new HttpClient(new NativeMessageHandler());
         public async Task<FileInfoDto> Upload(string path)
         {
-            var url = $"{"http://203.0.113.10:9600"}/api/upload";
+            var url = $"{Settings.ServerBaseUrl}/api/upload";
 
             try
             {

@@ -3,6 +3,8 @@ using Velnefen.Framework;
 using AndroidHUD;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Velnefen.Droid.HUDProvider))]
+
 namespace Velnefen.Droid
 {
     public class HUDProvider:IHUDProvider

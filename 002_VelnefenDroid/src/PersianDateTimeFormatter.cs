@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using Velnefen.Framework;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Velnefen.Droid.PersianDateTimeFormatter))]
+
 namespace Velnefen.Droid
 {
     public class PersianDateTimeFormatter : IPersianDateTimeFormatter

@@ -3,6 +3,8 @@ using Android.Content;
 using Android.Net;
 using Velnefen.Framework;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Velnefen.Droid.PhoneCallTask))]
+
 namespace Velnefen.Droid
 {
     public class PhoneCallTask : IPhoneCallTask

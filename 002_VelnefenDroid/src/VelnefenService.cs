@@ -139,7 +139,7 @@ namespace Velnefen.Droid
                         var currentMessage = await _connection.FindAsync<MessageModel>(dto.Id);
                         if (currentMessage != null && dto.IsDeleted)
                             await _connection.DeleteAsync(currentMessage);
-                        else
+                        else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(message);
                         _messagesToNotify.Add(message);
                         _shouldNotify = true;
@@ -182,7 +182,7 @@ namespace Velnefen.Droid
                         var currentInstance = await _connection.FindAsync<NewsModel>(instance.Id);
                         if (currentInstance != null && dto.IsDeleted)
                             await _connection.DeleteAsync(currentInstance);
-                        else
+                        else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(instance);
                         _newsToNotify.Add(instance);
                         _shouldNotify = true;
@@ -223,7 +223,7 @@ namespace Velnefen.Droid
                         var currentGalleryImage = await _connection.FindAsync<GalleryImageModel>(dto.Id);
                         if (currentGalleryImage != null && dto.IsDeleted)
                             await _connection.DeleteAsync(currentGalleryImage);
-                        else
+                        else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(galleryImage);
                         _galleryImagesToNotify.Add(galleryImage);
                         _shouldNotify = true;
@@ -269,7 +269,7 @@ namespace Velnefen.Droid
                         var currentInstance = await _connection.FindAsync<EventModel>(instance.Id);
                         if (currentInstance != null && dto.IsDeleted)
                             await _connection.DeleteAsync(currentInstance);
-                        else
+                        else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(instance);
                         _eventsToNotify.Add(instance);
                         _shouldNotify = true;
@@ -320,7 +320,7 @@ namespace Velnefen.Droid
                         var currentPoll = await _connection.FindAsync<PollModel>(dto.Id);
                         if (currentPoll != null && dto.IsDeleted)
                             await _connection.DeleteAsync(currentPoll);
-                        else
+                        else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(poll);
 
                         _pollsToNotify.Add(poll);

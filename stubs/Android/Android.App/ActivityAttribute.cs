@@ -1,0 +1,20 @@
+// Stand-in for Android's ActivityAttribute (manifest entry of an activity).
+using System;
+using Android.Content.PM;
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+
+        public string Icon { get; set; }
+
+        public bool MainLauncher { get; set; }
+
+        public bool NoHistory { get; set; }
+
+        public ConfigChanges ConfigurationChanges { get; set; }
+    }
+}

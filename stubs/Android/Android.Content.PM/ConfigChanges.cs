@@ -1,0 +1,12 @@
+// Stand-in for Android's ConfigChanges.
+using System;
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        Orientation = 0x80,
+        ScreenSize = 0x400
+    }
+}
