@@ -13,7 +13,7 @@ namespace Xamarin.Forms.Platform.Android
         {
         }
 
-        internal void SetElement(Label element)
+        public void SetElement(Label element)
         {
             var oldElement = Element;
             Element = element;

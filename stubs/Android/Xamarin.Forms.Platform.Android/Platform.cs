@@ -9,7 +9,7 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms.Platform.Android
 {
-    internal static class Platform
+    public static class Platform
     {
         private static readonly HashSet<Page> Shown = new HashSet<Page>();
         private static readonly HashSet<ListView> Pending = new HashSet<ListView>();
@@ -23,7 +23,12 @@ namespace Xamarin.Forms.Platform.Android
                 Phone.Show("action sheet", a.Title + ": " + Join(a.Buttons.Concat(new[] { a.Destruction, a.Cancel }).ToArray())));
         }
 
-        public static void SetPage(Page page)
+        public static object GetRenderer(Element element)
+        {
+            return Rendered.TryGetValue(element, out var renderer) ? renderer : null;
+        }
+
+        internal static void SetPage(Page page)
         {
             Shown.Clear();
             Appear(page);
@@ -80,9 +85,9 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (!Rendered.TryGetValue(element, out _))
             {
-                Rendered.Add(element, null);
-                if (element is Label label)
-                    (Registrar.Registered.GetHandlerForObject<IRegisterable>(label) as LabelRenderer)?.SetElement(label);
+                var renderer = element is Label ? Registrar.Registered.GetHandlerForObject<IRegisterable>(element) as LabelRenderer : null;
+                Rendered.Add(element, renderer);
+                renderer?.SetElement((Label)element);
                 if (element is Label && row != null)
                     element.PropertyChanged += (s, e) =>
                     {

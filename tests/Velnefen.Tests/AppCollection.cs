@@ -1,0 +1,9 @@
+using Xunit;
+
+namespace Velnefen.Tests
+{
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<AppFixture>
+    {
+    }
+}
