@@ -39,12 +39,20 @@ namespace Velnefen.Tests
             var message = Ui(() => general.ViewModel.Messages.Single());
             Assert.Equal("پیام عمومی", message.Title);
             Assert.Matches(@"^\d{4}/\d{2}/\d{2}$", message.PrettyDate);
+            var list = Ui(() => general.FindByName<ListView>("ListView"));
+            Ui(() => list.BeginRefresh());
+            Until(() => !list.IsRefreshing && general.ViewModel.Messages.Single() != message);
+            message = Ui(() => general.ViewModel.Messages.Single());
             var views = Views("messages", 1);
             Select(general, message);
             Until(() => CurrentPage is MessageDetailsView);
             Assert.Matches(@"^\d{4}/\d{2}/\d{2} - \d{2}:\d{2}:\d{2}$", Ui(() => All<Label>(CurrentPage).First().Text));
             Until(() => Views("messages", 1) > views);
             Assert.True(Db(c => c.Find<MessageModel>(1).IsRead));
+            _app.Home();
+            inbox = _app.Open<InboxView>("Inbox");
+            Ui(() => ((IButtonController)All<NotAuthenticatedView>(inbox.Children[1]).Single().FindByName<Button>("Signup")).SendClicked());
+            Until(() => CurrentPage is SignupView);
         }
 
         [Fact]

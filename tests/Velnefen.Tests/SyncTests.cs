@@ -45,6 +45,7 @@ namespace Velnefen.Tests
             messages.Single(m => m.Id == 5).ModifiedOn = now;
             messages.Single(m => m.Id == 2).IsDeleted = true;
             messages.Single(m => m.Id == 2).ModifiedOn = now;
+            messages.Single(m => m.Id == 4).ModifiedOn = now;
             messages.Add(new SeedItem { Id = 6, GroupId = 1, Title = "پیام نو", Content = "متن", CreatedOn = now, ModifiedOn = now });
             var mark = _app.Mark;
             _app.Restart();

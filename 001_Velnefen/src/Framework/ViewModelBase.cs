@@ -1,4 +1,5 @@
 using Velnefen.Models;
+using Xamarin.Forms;
 
 namespace Velnefen.Framework
 {
@@ -22,7 +23,8 @@ namespace Velnefen.Framework
         {
             OnPropertyChanged(nameof(IsAuthenticated));
             OnPropertyChanged(nameof(CurrentUser));
-            Update();
+            // App.Login tells of the new user before it resets the local data: load once it is done.
+            Device.BeginInvokeOnMainThread(Update);
         }
 
         public virtual void Update() { }
