@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Android.App;
 using Velnefen.Droid;
 using Velnefen.Framework;
@@ -69,7 +70,7 @@ namespace Velnefen.Tests
             {
                 mark = _app.Mark;
                 TryLogin(page, "1001", "1234");
-                _app.UntilShown("[alert] خطا: نام کاربری یا رمز عبور صحیح نمیباشد", mark);
+                _app.UntilShown("[hud] error", mark);
             }
             finally
             {
@@ -106,10 +107,35 @@ namespace Velnefen.Tests
         [Fact]
         public void SignupPostsTheRegistrationAndClosesThePage()
         {
+            typeof(DataManager).GetField("_groups", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DataManager.Current, null);
+            var mark = _app.Mark;
+            _app.StopServer();
+            try
+            {
+                var offline = OpenFromMainPage<SignupView>("ثبت نام");
+                _app.UntilShown("[hud] error", mark);
+                Until(() => offline.FindByName<Button>("OkButton").IsEnabled);
+            }
+            finally
+            {
+                _app.StartServer();
+            }
             var page = OpenSignup();
             FillSignup(page, "2001");
             Assert.Equal("ic_check_circle_green_24dp", Ui(() => ((FileImageSource)All<Image>(page).First().Source).File));
-            var mark = _app.Mark;
+            _app.StopServer();
+            try
+            {
+                mark = _app.Mark;
+                Ui(() => Click(page, "OkButton"));
+                _app.UntilShown("[hud] error", mark);
+                Until(() => page.FindByName<Button>("OkButton").IsEnabled);
+            }
+            finally
+            {
+                _app.StartServer();
+            }
+            mark = _app.Mark;
             Ui(() => Click(page, "OkButton"));
             Until(() => CurrentPage is MainView);
             Assert.True(_app.Shown("[alert] ثبت نام: ثبت نام با موفقیت انجام شد", mark));

@@ -89,7 +89,21 @@ namespace Velnefen.Tests
             Until(() => page.ViewModel.Events?.Any() == true);
             Select(page, Ui(() => page.ViewModel.Events.Single()));
             Until(() => CurrentPage is EventDetailsView);
-            Ui(() => CurrentPage.FindByName<Switch>("JoinSwitch").IsToggled = true);
+            var joinSwitch = Ui(() => CurrentPage.FindByName<Switch>("JoinSwitch"));
+            var mark = _app.Mark;
+            _app.StopServer();
+            try
+            {
+                Ui(() => joinSwitch.IsToggled = true);
+                _app.UntilShown("[hud] error", mark);
+            }
+            finally
+            {
+                _app.StartServer();
+            }
+            Until(() => !joinSwitch.IsToggled && joinSwitch.IsEnabled);
+            Assert.False(Ui(() => ((EventModel)CurrentPage.BindingContext).Joined));
+            Ui(() => joinSwitch.IsToggled = true);
             Until(() => Db(c => c.Find<EventModel>(1).Joined));
             Assert.Contains("1001", _app.Data.Items("events").Single().Joined);
         }
@@ -127,6 +141,18 @@ namespace Velnefen.Tests
             Select(page, Ui(() => page.ViewModel.Polls.Single()));
             Until(() => CurrentPage is PollDetailsView);
             Assert.False(_app.Shown("[action sheet]", mark));
+            _app.StopServer();
+            try
+            {
+                mark = _app.Mark;
+                Ui(() => RootView.Instance.Navigate(new PollDetailsView(1)));
+                _app.UntilShown("[hud] error", mark);
+            }
+            finally
+            {
+                _app.StartServer();
+            }
+            Assert.Null(Ui(() => CurrentPage.BindingContext));
         }
     }
 }

@@ -32,6 +32,8 @@ namespace Velnefen.Views
 			}
 			catch (Exception)
 			{
+				JoinSwitch.IsToggled = !JoinSwitch.IsToggled;
+				App.Current.Hud.DisplayError();
 			}
 			finally
 			{

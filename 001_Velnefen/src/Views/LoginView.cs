@@ -61,6 +61,7 @@ namespace Velnefen.Views
 			}
 			catch (Exception)
 			{
+				App.Current.Hud.DisplayError();
 			}
 			finally
 			{

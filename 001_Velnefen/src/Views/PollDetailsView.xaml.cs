@@ -19,7 +19,14 @@ namespace Velnefen.Views
 
         private async void LoadPollDetails()
         {
-            BindingContext = await DataManager.Current.GetPollDetails(_pollId);
+            try
+            {
+                BindingContext = await DataManager.Current.GetPollDetails(_pollId);
+            }
+            catch (System.Exception)
+            {
+                App.Current.Hud.DisplayError();
+            }
         }
 
         private void ListViewOnItemSelected(object sender, SelectedItemChangedEventArgs e)

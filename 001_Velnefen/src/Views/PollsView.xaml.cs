@@ -38,6 +38,7 @@ namespace Velnefen.Views
                 }
                 catch (Exception)
                 {
+                    App.Current.Hud.DisplayError();
                 }
             }
         }

@@ -18,9 +18,16 @@ namespace Velnefen.Views
         private async void Initialize()
         {
             OkButton.IsEnabled = false;
-            var groups = await DataManager.Current.GetGroupsAsync();
-            foreach (var group in groups)
-                GroupPicker.Items.Add(group.Name);
+            try
+            {
+                var groups = await DataManager.Current.GetGroupsAsync();
+                foreach (var group in groups)
+                    GroupPicker.Items.Add(group.Name);
+            }
+            catch (Exception)
+            {
+                App.Current.Hud.DisplayError();
+            }
             OkButton.IsEnabled = true;
         }
 
@@ -62,6 +69,7 @@ namespace Velnefen.Views
             }
             catch (Exception)
             {
+                App.Current.Hud.DisplayError();
             }
             finally
             {
