@@ -13,7 +13,7 @@ namespace Velnefen.Droid
                 throw new ArgumentNullException(nameof(intent));
             }
             intent.SetFlags(ActivityFlags.ClearTop);
-            intent.SetFlags(ActivityFlags.NewTask);
+            intent.AddFlags(ActivityFlags.NewTask);
             Application.Context.StartActivity(intent);
         }
     }

@@ -25,9 +25,9 @@ namespace Velnefen.Droid
                 var fileStream = new FileStream(path, FileMode.Open);
                 var fileName = Path.GetFileName(path);
 
-                var form = new MultipartFormDataContent();
+                using var form = new MultipartFormDataContent();
                 form.Add(new StreamContent(fileStream), "file", fileName);
-                var response = await _httpClient.PostAsync(url, form);
+                using var response = await _httpClient.PostAsync(url, form);
 
                 response.EnsureSuccessStatusCode();
                 var responseText = await response.Content.ReadAsStringAsync();

@@ -54,7 +54,7 @@ namespace Velnefen.Droid
             }
             _timer = new Timer(state =>
             {
-                Update();
+                new Handler(Looper.MainLooper).Post(Update);
             }, null, 0, 5 * 60 * 1000);
             Update();
             MessagingCenter.Subscribe<App>(this, "CurrentUserChanged", app =>
@@ -66,6 +66,7 @@ namespace Velnefen.Droid
         public override void OnDestroy()
         {
             base.OnDestroy();
+            _timer.Dispose();
             MessagingCenter.Unsubscribe<App>(this, "CurrentUserChanged");
         }
 
@@ -74,7 +75,7 @@ namespace Velnefen.Droid
             _synchronizationDictionary.Clear();
             CancelNotifications();
             _username = App.Current.CurrentUser?.Username;
-            Update();
+            new Handler(Looper.MainLooper).Post(Update);
         }
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
@@ -96,22 +97,33 @@ namespace Velnefen.Droid
                 UpdateEvents(),
                 UpdatePolls()
             };
-            await Task.WhenAll(tasks);
-            await UpdateSynchronizationInfos();
-            NotifyToUser();
-            App.Current?.OnApplicationUpdated();
-            _isBusy = false;
+            try
+            {
+                await Task.WhenAll(tasks);
+                await UpdateSynchronizationInfos();
+                NotifyToUser();
+                App.Current?.OnApplicationUpdated();
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                _isBusy = false;
+            }
         }
 
         private async Task UpdateSynchronizationInfos()
         {
-            foreach (var syncInfo in _synchronizationDictionary.Values)
-                await _connection.InsertOrReplaceAsync(syncInfo);
+            foreach (var syncInfo in _synchronizationDictionary.Values.ToList())
+                if (_synchronizationDictionary.ContainsKey(syncInfo.Key))
+                    await _connection.InsertOrReplaceAsync(syncInfo);
         }
 
         async Task UpdateMessages()
         {
             var syncInfo = GetSynchronizationInfo("Messages");
+            var modifiedFrom = syncInfo.DateTime;
             var url = $"{Settings.ServerBaseUrl}/api/messages?username={_username}&modifiedfrom={GetStandardTimeString(syncInfo.DateTime)}";
 
             try
@@ -141,20 +153,22 @@ namespace Velnefen.Droid
                             await _connection.DeleteAsync(currentMessage);
                         else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(message);
-                        _messagesToNotify.Add(message);
+                        if (currentMessage == null && !dto.IsDeleted)
+                            _messagesToNotify.Add(message);
                         _shouldNotify = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-
+                syncInfo.DateTime = modifiedFrom;
             }
         }
 
         async Task UpdateNews()
         {
             var syncInfo = GetSynchronizationInfo("News");
+            var modifiedFrom = syncInfo.DateTime;
             var url = $"{Settings.ServerBaseUrl}/api/news?username={_username}&modifiedfrom={GetStandardTimeString(syncInfo.DateTime)}";
 
             try
@@ -184,20 +198,22 @@ namespace Velnefen.Droid
                             await _connection.DeleteAsync(currentInstance);
                         else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(instance);
-                        _newsToNotify.Add(instance);
+                        if (currentInstance == null && !dto.IsDeleted)
+                            _newsToNotify.Add(instance);
                         _shouldNotify = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-
+                syncInfo.DateTime = modifiedFrom;
             }
         }
 
         async Task UpdateGalleryImages()
         {
             var syncInfo = GetSynchronizationInfo("GalleryImages");
+            var modifiedFrom = syncInfo.DateTime;
             var url = $"{Settings.ServerBaseUrl}/api/galleryimages?username={_username}&modifiedfrom={GetStandardTimeString(syncInfo.DateTime)}";
 
             try
@@ -225,14 +241,15 @@ namespace Velnefen.Droid
                             await _connection.DeleteAsync(currentGalleryImage);
                         else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(galleryImage);
-                        _galleryImagesToNotify.Add(galleryImage);
+                        if (currentGalleryImage == null && !dto.IsDeleted)
+                            _galleryImagesToNotify.Add(galleryImage);
                         _shouldNotify = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-
+                syncInfo.DateTime = modifiedFrom;
             }
         }
 
@@ -241,6 +258,7 @@ namespace Velnefen.Droid
             if (_username == null)
                 return;
             var syncInfo = GetSynchronizationInfo("Events");
+            var modifiedFrom = syncInfo.DateTime;
             var url = $"{Settings.ServerBaseUrl}/api/events?username={_username}&modifiedfrom={GetStandardTimeString(syncInfo.DateTime)}";
 
             try
@@ -271,14 +289,15 @@ namespace Velnefen.Droid
                             await _connection.DeleteAsync(currentInstance);
                         else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(instance);
-                        _eventsToNotify.Add(instance);
+                        if (currentInstance == null && !dto.IsDeleted)
+                            _eventsToNotify.Add(instance);
                         _shouldNotify = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-
+                syncInfo.DateTime = modifiedFrom;
             }
         }
 
@@ -287,6 +306,7 @@ namespace Velnefen.Droid
             if (_username == null)
                 return;
             var syncInfo = GetSynchronizationInfo("Polls");
+            var modifiedFrom = syncInfo.DateTime;
             var url = $"{Settings.ServerBaseUrl}/api/polls?username={_username}&modifiedfrom={GetStandardTimeString(syncInfo.DateTime)}";
 
             try
@@ -323,14 +343,15 @@ namespace Velnefen.Droid
                         else if (!dto.IsDeleted)
                             await _connection.InsertOrReplaceAsync(poll);
 
-                        _pollsToNotify.Add(poll);
+                        if (currentPoll == null && !dto.IsDeleted)
+                            _pollsToNotify.Add(poll);
                         _shouldNotify = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-
+                syncInfo.DateTime = modifiedFrom;
             }
         }
 

@@ -25,5 +25,7 @@ namespace Android.Content
         public Android.Net.Uri Data { get; }
 
         public Intent SetFlags(ActivityFlags flags) => this;
+
+        public Intent AddFlags(ActivityFlags flags) => this;
     }
 }
