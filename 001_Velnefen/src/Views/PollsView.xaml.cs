@@ -57,6 +57,10 @@ namespace Velnefen.Views
                 {
                     await ShowDetails(poll);
                 }
+                else
+                {
+                    App.Current.Hud.DisplayError();
+                }
             }
         }
 
