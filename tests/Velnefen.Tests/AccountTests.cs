@@ -65,17 +65,7 @@ namespace Velnefen.Tests
             mark = _app.Mark;
             TryLogin(page, "1002", "1234");
             _app.UntilShown("[alert] پیام: منتظر تایید شدن کاربر از سوی واحد فناوری اطلاعات باشید", mark);
-            _app.StopServer();
-            try
-            {
-                mark = _app.Mark;
-                TryLogin(page, "1001", "1234");
-                _app.UntilShown("[hud] error", mark);
-            }
-            finally
-            {
-                _app.StartServer();
-            }
+            _app.UntilErrorWhileServerDown(() => TryLogin(page, "1001", "1234"));
             Until(() => !page.IsBusy);
             Assert.False(Ui(() => App.Current.IsAuthenticated));
             Assert.IsType<LoginView>(Ui(() => CurrentPage));
@@ -108,34 +98,15 @@ namespace Velnefen.Tests
         public void SignupPostsTheRegistrationAndClosesThePage()
         {
             typeof(DataManager).GetField("_groups", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DataManager.Current, null);
-            var mark = _app.Mark;
-            _app.StopServer();
-            try
-            {
-                var offline = OpenFromMainPage<SignupView>("ثبت نام");
-                _app.UntilShown("[hud] error", mark);
-                Until(() => offline.FindByName<Button>("OkButton").IsEnabled);
-            }
-            finally
-            {
-                _app.StartServer();
-            }
+            Page offline = null;
+            _app.UntilErrorWhileServerDown(() => offline = OpenFromMainPage<SignupView>("ثبت نام"));
+            Until(() => offline.FindByName<Button>("OkButton").IsEnabled);
             var page = OpenSignup();
             FillSignup(page, "2001");
             Assert.Equal("ic_check_circle_green_24dp", Ui(() => ((FileImageSource)All<Image>(page).First().Source).File));
-            _app.StopServer();
-            try
-            {
-                mark = _app.Mark;
-                Ui(() => Click(page, "OkButton"));
-                _app.UntilShown("[hud] error", mark);
-                Until(() => page.FindByName<Button>("OkButton").IsEnabled);
-            }
-            finally
-            {
-                _app.StartServer();
-            }
-            mark = _app.Mark;
+            _app.UntilErrorWhileServerDown(() => Ui(() => Click(page, "OkButton")));
+            Until(() => page.FindByName<Button>("OkButton").IsEnabled);
+            var mark = _app.Mark;
             Ui(() => Click(page, "OkButton"));
             Until(() => CurrentPage is MainView);
             Assert.True(_app.Shown("[alert] ثبت نام: ثبت نام با موفقیت انجام شد", mark));

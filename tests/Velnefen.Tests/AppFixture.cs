@@ -74,6 +74,22 @@ namespace Velnefen.Tests
             _server.StopAsync().GetAwaiter().GetResult();
         }
 
+        // Does what fails for want of the server while it is down, then waits for the error the app shows.
+        public void UntilErrorWhileServerDown(Action action)
+        {
+            var mark = Mark;
+            StopServer();
+            try
+            {
+                action();
+                UntilShown("[hud] error", mark);
+            }
+            finally
+            {
+                StartServer();
+            }
+        }
+
         public void Restart()
         {
             var before = _syncs;

@@ -90,17 +90,7 @@ namespace Velnefen.Tests
             Select(page, Ui(() => page.ViewModel.Events.Single()));
             Until(() => CurrentPage is EventDetailsView);
             var joinSwitch = Ui(() => CurrentPage.FindByName<Switch>("JoinSwitch"));
-            var mark = _app.Mark;
-            _app.StopServer();
-            try
-            {
-                Ui(() => joinSwitch.IsToggled = true);
-                _app.UntilShown("[hud] error", mark);
-            }
-            finally
-            {
-                _app.StartServer();
-            }
+            _app.UntilErrorWhileServerDown(() => Ui(() => joinSwitch.IsToggled = true));
             Until(() => !joinSwitch.IsToggled && joinSwitch.IsEnabled);
             Assert.False(Ui(() => ((EventModel)CurrentPage.BindingContext).Joined));
             Ui(() => joinSwitch.IsToggled = true);
@@ -141,17 +131,7 @@ namespace Velnefen.Tests
             Select(page, Ui(() => page.ViewModel.Polls.Single()));
             Until(() => CurrentPage is PollDetailsView);
             Assert.False(_app.Shown("[action sheet]", mark));
-            _app.StopServer();
-            try
-            {
-                mark = _app.Mark;
-                Ui(() => RootView.Instance.Navigate(new PollDetailsView(1)));
-                _app.UntilShown("[hud] error", mark);
-            }
-            finally
-            {
-                _app.StartServer();
-            }
+            _app.UntilErrorWhileServerDown(() => Ui(() => RootView.Instance.Navigate(new PollDetailsView(1))));
             Assert.Null(Ui(() => CurrentPage.BindingContext));
         }
     }
