@@ -1,6 +1,0 @@
-namespace Velnefen.Views
-{
-	public partial class UserNewsView
-    {
-    }
-}
