@@ -14,10 +14,9 @@ namespace Velnefen.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
         {
             base.OnElementChanged(e);
-            string f = Element.FontAttributes.HasFlag(FontAttributes.Bold) ? "IRANSans-Bold-web.ttf" : "IRANSans-Light-web.ttf";
+            string fontFile = Element.FontAttributes.HasFlag(FontAttributes.Bold) ? "IRANSans-Bold-web.ttf" : "IRANSans-Light-web.ttf";
 
-            Typeface tf = Typeface.CreateFromAsset(Forms.Context.Assets, f);
-            Control.Typeface = tf;
+            Control.Typeface = Typeface.CreateFromAsset(Forms.Context.Assets, fontFile);
 
 
         }

@@ -11,7 +11,7 @@ namespace Velnefen.Models
     [Table("Users")]
     public class UserModel : ModelBase
     {
-        public const string UnkownUserImage = "unknown_user_large";
+        public const string UnknownUserImage = "unknown_user_large";
 
         [PrimaryKey]
         public string Username { get; set; }
@@ -63,10 +63,10 @@ namespace Velnefen.Models
 
         public void Update()
         {
-            if (ImageFile == null || ImageFile == UnkownUserImage)
+            if (ImageFile == null || ImageFile == UnknownUserImage)
             {
-                ImageFile = UnkownUserImage;
-                ImageUrl = UnkownUserImage;
+                ImageFile = UnknownUserImage;
+                ImageUrl = UnknownUserImage;
             }
             else
             {

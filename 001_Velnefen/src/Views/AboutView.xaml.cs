@@ -16,8 +16,7 @@ namespace Velnefen.Views
             // Both phone buttons share this handler and dial their own visible Text, so editing
             // Text changes the number.
             var button = (Button) sender;
-            var dps = DependencyService.Get<IPhoneCallTask>();
-            dps.MakePhoneCall(button.Text);
+            DependencyService.Get<IPhoneCallTask>().MakePhoneCall(button.Text);
         }
 
         private void GoToWebsiteOnClicked(object sender, EventArgs e)

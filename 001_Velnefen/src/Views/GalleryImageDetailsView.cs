@@ -11,6 +11,6 @@ namespace Velnefen.Views
             BindingContext = model;
         }
 
-        public GalleryImageModel Mode => BindingContext as GalleryImageModel;
+        public GalleryImageModel Model => BindingContext as GalleryImageModel;
     }
 }

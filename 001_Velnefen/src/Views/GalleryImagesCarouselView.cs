@@ -32,7 +32,7 @@ namespace Velnefen.Views
             Title = CurrentPage.Title;
 
             if (CurrentPage is GalleryImageDetailsView detailsView)
-                await DataManager.Current.OnReadGalleryImage(detailsView.Mode);
+                await DataManager.Current.OnReadGalleryImage(detailsView.Model);
         }
     }
 }

@@ -16,15 +16,15 @@ namespace Velnefen.Views
 
         private async void ListViewOnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var tabSrc = e.SelectedItem as GalleryImageModel;
+            var model = e.SelectedItem as GalleryImageModel;
             // Clearing the selection lets the same picture be tapped again; it re-raises this
             // event with null, which the check below skips.
             ListView.SelectedItem = null;
 
 
-            if (tabSrc != null)
+            if (model != null)
             {
-                await Navigation.PushAsync(new GalleryImagesCarouselView(ViewModel.GalleryImages.ToList(), tabSrc));
+                await Navigation.PushAsync(new GalleryImagesCarouselView(ViewModel.GalleryImages.ToList(), model));
             }
 
         }

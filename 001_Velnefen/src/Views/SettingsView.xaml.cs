@@ -37,8 +37,8 @@ namespace Velnefen.Views
             {
                 using (new HUD())
                 {
-                    UserProfileEditDto p = await DataManager.Current.GetUserProfileEdit();
-                    await RootView.Instance.Navigate(new ProfileEditView(p));
+                    UserProfileEditDto profile = await DataManager.Current.GetUserProfileEdit();
+                    await RootView.Instance.Navigate(new ProfileEditView(profile));
                 }
             }
             catch (System.Exception)
@@ -76,10 +76,10 @@ namespace Velnefen.Views
                 {
                     FileInfoDto fileInfo = await fileUploader.Upload(photo.Path);
 
-                    UserProfileEditDto p = await DataManager.Current.GetUserProfileEdit();
-                    p.ImageFile = fileInfo.FileName;
+                    UserProfileEditDto profile = await DataManager.Current.GetUserProfileEdit();
+                    profile.ImageFile = fileInfo.FileName;
 
-                    await DataManager.Current.UpdateUserProfile(p);
+                    await DataManager.Current.UpdateUserProfile(profile);
                 }
 
                 App.Current.Hud.DisplaySuccess();
